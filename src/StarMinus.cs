@@ -1,0 +1,19 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no behavior.
+/// </summary>
+public class StarMinus : MonoBehaviour
+{
+	
+	void Start ()
+	{
+	
+	}
+	
+
+	void Update ()
+	{
+	
+	}
+}

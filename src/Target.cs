@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no behavior.
+/// </summary>
+public class Target : MonoBehaviour
+{
+	void Start ()
+	{
+	
+	}
+}

@@ -12,7 +12,7 @@ public class Enemy : MonoBehaviour {
 	public GameObject m_ModelSubSub = null;
 	public GameObject m_ModelReal = null;
 
-	public EnemySize m_EnemySize = EnemySize.SmallSize;
+	public EnemySize m_EnemySize = EnemySize.LightSize;
 
 	float m_Curv = 30.0f;
 	float m_CurvX = 0.0f;
@@ -60,7 +60,7 @@ public class Enemy : MonoBehaviour {
 
 	int m_CurMove = 0;
 
-	EnemyStyle m_Style = EnemyStyle.Normal;
+	EnemyStyle m_Style = EnemyStyle.Line;
 	public bool IsStyleAvoid() {
 		if (m_Style == EnemyStyle.Avoid) {
 			return true;
@@ -304,7 +304,7 @@ public class Enemy : MonoBehaviour {
 
 		if (!GamePlay.m_bGameOver) {
 			int wav = 4;
-			if (m_EnemySize == EnemySize.SmallSize) {
+			if (m_EnemySize == EnemySize.LightSize) {
 				wav = 3;
 			}
 			Camera.main.GetComponent<GamePlay>().PlayWav(GamePlay.m_GameFly.GetComponent<GameFly>().m_Wavs[wav], true);
@@ -498,7 +498,7 @@ public class Enemy : MonoBehaviour {
 				dt = 5.0f;
 			}
 		}
-		if (m_EnemySize == EnemySize.SmallSize) {
+		if (m_EnemySize == EnemySize.LightSize) {
 			if (dt < 1.2f) {
 				dt = 1.2f;
 			}
@@ -510,7 +510,7 @@ public class Enemy : MonoBehaviour {
 		// Dives replace all of that with a short random time, 30% longer before stage 10.
 		if (m_bEnd && m_bAttack) {
 			dt = Random.Range(0.5f, 1.0f);
-			if (m_EnemySize == EnemySize.SmallSize) {
+			if (m_EnemySize == EnemySize.LightSize) {
 				dt = Random.Range(0.5f, 0.7f);
 			}
 			if (GameFly.m_Stage >= 10) {

@@ -194,7 +194,7 @@ public class IAPManager : MonoBehaviour
 		
 		if( bC == false )
 		{
-			if( GamePlay.m_CurLanguage == Language.Korean ) bK = true;
+			if( GamePlay.m_CurLanguage == GameLanguage.Korean ) bK = true;
 		}
 		if( m_GameBuild == GameBuild.GameBuildKakao )
 		{

@@ -252,7 +252,7 @@ public class MapSelect : MonoBehaviour {
                 // 169 instead of starting.
                 if (p > GameFly.m_SelectedPlayer)
                 {
-                    Camera.main.GetComponent<GamePlay>().CreateMsgBox(169);
+                    Camera.main.GetComponent<GamePlay>().CreateMsgBox(169, true);
                 }
                 else
                 {

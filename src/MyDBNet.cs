@@ -296,7 +296,7 @@ public class MyDBNet : MonoBehaviour {
 					string[] strlist = str.Split(m_CmdPattern[0]);
 					if(strlist.Length > 0){
 						for(int i = 0 ; i < strlist.Length ; i ++){
-							GamePlay.CreateMsgBox(strlist[i]);
+							GamePlay.CreateMsgBox(strlist[i], true);
 						}
 					}
 				}
@@ -332,7 +332,7 @@ public class MyDBNet : MonoBehaviour {
 					bOk = true;
 				}
 			}
-			if(!bOk) Camera.main.GetComponent<GamePlay>().CreateMsgBox(14);
+			if(!bOk) Camera.main.GetComponent<GamePlay>().CreateMsgBox(14, true);
 		}
 		if(dbcmd == "pay_complete")
 		{
@@ -352,7 +352,7 @@ public class MyDBNet : MonoBehaviour {
 					}
 				}
 			}
-			if(!bOk) Camera.main.GetComponent<GamePlay>().CreateMsgBox(12);
+			if(!bOk) Camera.main.GetComponent<GamePlay>().CreateMsgBox(12, true);
 		}
 		if(dbcmd == "login" || dbcmd == "kakao_login" || dbcmd == "facebook_login"){
 			if(bSucc){
@@ -384,7 +384,7 @@ public class MyDBNet : MonoBehaviour {
 					GamePlay.m_RubyCount = mygetRuby;
 					string mymsg =Camera.main.GetComponent<GamePlay>().GetMsgStr(31);
 					mymsg = mymsg.Replace("#",add.ToString());
-					GamePlay.CreateMsgBox(mymsg);
+					GamePlay.CreateMsgBox(mymsg, true);
 				}
 				GamePlay.Login();
 				return true;

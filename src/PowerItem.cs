@@ -46,7 +46,7 @@ public class PowerItem : MonoBehaviour
 	{
 		if ( GamePlay.m_GameFly != null )
 		{
-			if (m_PowerItemKind == PowerItemKind.PowerItemPower )
+			if (m_PowerItemKind == PowerItemKind.Power )
 			{
 				Camera.main.GetComponent<GamePlay>()
 					.PlayWav(

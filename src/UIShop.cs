@@ -3,14 +3,6 @@ using System;
 using System.Collections.Generic;
 
 
-public enum ShopTab
-{
-    Ruby,
-    Gold,
-    Star
-};
-
-
 /// <summary>
 /// m_ShopTab is never set before Start, so the shop opens on the Ruby tab, the enum's first value,
 /// unless SetShopTab is called first.
@@ -121,7 +113,7 @@ public class UIShop : MonoBehaviour
     {
         bool bChange = false;
         if (GameMainLobby.m_IAPManager.GetComponent<IAPManager>().m_GameBuild != GameBuild.GameBuildKakao &&
-            GamePlay.m_CurLanguage != Language.Korean)
+            GamePlay.m_CurLanguage != GameLanguage.Korean)
         {
             bChange = true;
         }

@@ -90,6 +90,55 @@ static class TestScene
 		return lobby;
 	}
 
+	/// <summary>The lobby in the GamePlay scene, on a build whose first scene has run, with every prefab registered.</summary>
+	public static GamePlay StartLobby(GameBuild build)
+	{
+		Reset();
+		PlayerPrefs.SetInt(GamePlay.m_PlayerPrefTitleStr + "SetupHelp", 0);
+		TestPrefabs.Register();
+		EngineLoop.SceneLoader = TestPrefabs.LoadScene;
+		StartGame(build);
+		RunUntil(() => Application.loadedLevelName == "GamePlay");
+		EngineLoop.Frame(0.02f);
+		return Camera.main.GetComponent<GamePlay>();
+	}
+
+	/// <summary>Plays a stage from the closing door until the round is over, touching every enemy on the screen.</summary>
+	public static void PlayStage(GamePlay play, int stage, bool bShoot = true)
+	{
+		GameFly.m_Stage = stage;
+		play.UIDoorClose(UIStep.Play);
+		RunUntil(() => GamePlay.m_bRoundStart);
+		for (int frame = 0; frame < 4000 && !GamePlay.m_bGameOver; frame++)
+		{
+			if (bShoot)
+			{
+				foreach (GameObject enemy in GameFly.m_EnemyGameObjectList)
+				{
+					if (enemy.GetComponent<Enemy>().IsShow())
+					{
+						Vector3 p = Camera.main.WorldToScreenPoint(enemy.transform.position);
+						Input.AddTouch(new Touch(0, TouchPhase.Stationary, new Vector2(p.x, p.y)));
+					}
+				}
+			}
+			EngineLoop.Frame(0.05f);
+		}
+		Assert.True(GamePlay.m_bGameOver, "the round did not end");
+	}
+
+	/// <summary>Touches a button where it lies on the screen: down in one frame, up in the next.</summary>
+	public static void Tap(Component button)
+	{
+		RunUntil(() => button.gameObject.activeInHierarchy && button.GetComponent<MyExButton>().IsEnabled());
+		Rect r = button.GetComponent<GUITexture>().GetScreenRect();
+		Vector2 p = new Vector2(r.x + r.width * 0.5f, r.y + r.height * 0.5f);
+		Input.AddTouch(new Touch(0, TouchPhase.Began, p));
+		EngineLoop.Frame(0.02f);
+		Input.AddTouch(new Touch(0, TouchPhase.Ended, p));
+		EngineLoop.Frame(0.02f);
+	}
+
 	/// <summary>Runs frames until the condition holds; fails the test if it never does.</summary>
 	public static void RunUntil(Func<bool> condition, int maxFrames = 2000)
 	{

@@ -587,6 +587,35 @@ namespace UnityEngine
 			return dst;
 		}
 
+		// A script's public arrays, lists and strings start empty rather than null, as Unity's serializer
+		// leaves them.
+		internal static void SerializedDefaults(Component c)
+		{
+			if (c.GetType().Assembly == typeof(Object).Assembly)
+			{
+				return;
+			}
+			foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+			{
+				if (f.GetValue(c) != null || f.IsInitOnly)
+				{
+					continue;
+				}
+				if (f.FieldType == typeof(string))
+				{
+					f.SetValue(c, string.Empty);
+				}
+				else if (f.FieldType.IsArray)
+				{
+					f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+				}
+				else if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>))
+				{
+					f.SetValue(c, Activator.CreateInstance(f.FieldType));
+				}
+			}
+		}
+
 		// Built-in components copy all their state; scripts copy their public fields, as Unity serializes
 		// them, while private fields keep their initial values.
 		static void CopyFields(Component src, Component dst, Dictionary<Object, Object> map)

@@ -139,6 +139,7 @@ namespace UnityEngine
 		{
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c.m_GameObject = this;
+			EngineLoop.SerializedDefaults(c);
 			m_Components.Add(c);
 			if (IsLive && activeInHierarchy)
 			{

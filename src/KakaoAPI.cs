@@ -221,8 +221,8 @@ public class KakaoAPI : MonoBehaviour {
     /// </summary>
     void KakaoLoginError()
     {
-        GameLogo.SetKakaoMsg("Kakao Login ERROR !!");
         GameLogo.KakaoNeedLogin(true);                
+        GameLogo.SetKakaoMsg("Kakao Login ERROR !!");
     }
 
     public void Unity_OpenURL()

@@ -371,6 +371,9 @@ static class TestPrefabs
 		logo.m_KakaoLoginGroup = Child(go, "KakaoLoginGroup");
 		logo.m_ButtonLoginKakao = Button(logo.m_KakaoLoginGroup, "ButtonLoginKakao");
 		logo.m_ButtonLoginGuest = Button(logo.m_KakaoLoginGroup, "ButtonLoginGuest");
+		// No GamePlay plays sounds in this scene, so its buttons are silent.
+		logo.m_ButtonLoginKakao.GetComponent<MyExButton>().m_SoundN = -1;
+		logo.m_ButtonLoginGuest.GetComponent<MyExButton>().m_SoundN = -1;
 		logo.m_TextKakaoMsg = Text(go, "TextKakaoMsg");
 		go.SetActive(true);
 		return logo;

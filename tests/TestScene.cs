@@ -32,9 +32,13 @@ static class TestScene
 		return list.ToArray();
 	}
 
-	/// <summary>A fresh engine, fresh game statics and an empty preferences file.</summary>
+	/// <summary>The game server stand-in of the current test.</summary>
+	public static GameServer Server;
+
+	/// <summary>A fresh engine, fresh game statics, an empty preferences file and no Kakao user signed in.</summary>
 	public static void Reset()
 	{
+		com.unity3d.player.UnityPlayer.currentActivity.Kakao_Logout();
 		EngineLoop.Reset();
 		for (int i = 0; i < s_Statics.Length; i++)
 		{
@@ -42,8 +46,17 @@ static class TestScene
 			s_Statics[i].SetValue(null, v is IList && !(v is Array) ? Activator.CreateInstance(v.GetType()) : v);
 		}
 		PlayerPrefs.filePath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid() + ".json");
-		WWW.hostMap.Clear();
 		UnityEngine.Random.seed = 1;
+		if (Server != null)
+		{
+			Server.Dispose();
+		}
+		Server = new GameServer(0);
+		WWW.hostMap.Clear();
+		WWW.hostMap["www.gameserver.example"] = "127.0.0.1:" + Server.Port;
+		WWW.hostMap["gameapi.kakao.com"] = "127.0.0.1:" + Server.Port;
+		TestPrefabs.Register();
+		EngineLoop.SceneLoader = TestPrefabs.LoadScene;
 	}
 
 	/// <summary>An object with one component whose inspector values are set before its Awake, as a scene's are.</summary>
@@ -95,9 +108,19 @@ static class TestScene
 	{
 		Reset();
 		PlayerPrefs.SetInt(GamePlay.m_PlayerPrefTitleStr + "SetupHelp", 0);
-		TestPrefabs.Register();
-		EngineLoop.SceneLoader = TestPrefabs.LoadScene;
 		StartGame(build);
+		return SignIn();
+	}
+
+	/// <summary>From the GameLogo scene to the GamePlay scene, pressing the Kakao login button on a Kakao build.</summary>
+	public static GamePlay SignIn()
+	{
+		RunUntil(() => Application.loadedLevelName == "GameLogo");
+		EngineLoop.Frame(0.02f);
+		if (GameMainLobby.m_IAPManager.GetComponent<IAPManager>().m_GameBuild == GameBuild.GameBuildKakao)
+		{
+			Tap(GameObject.Find("GameLogo").GetComponent<GameLogo>().m_ButtonLoginKakao);
+		}
 		RunUntil(() => Application.loadedLevelName == "GamePlay");
 		EngineLoop.Frame(0.02f);
 		return Camera.main.GetComponent<GamePlay>();
@@ -128,6 +151,11 @@ static class TestScene
 	}
 
 	/// <summary>Touches a button where it lies on the screen: down in one frame, up in the next.</summary>
+	public static void Tap(GameObject button)
+	{
+		Tap(button.transform);
+	}
+
 	public static void Tap(Component button)
 	{
 		RunUntil(() => button.gameObject.activeInHierarchy && button.GetComponent<MyExButton>().IsEnabled());
@@ -137,6 +165,25 @@ static class TestScene
 		EngineLoop.Frame(0.02f);
 		Input.AddTouch(new Touch(0, TouchPhase.Ended, p));
 		EngineLoop.Frame(0.02f);
+	}
+
+	/// <summary>Answers the message box on the screen, and gives back its text.</summary>
+	public static string AnswerMsgBox(bool bYes)
+	{
+		GameObject box = null;
+		RunUntil(() => (box = GameObject.Find("MsgBox(Clone)") ?? GameObject.Find("MsgBoxOk(Clone)")) != null);
+		MsgboxYesNo msg = box.GetComponent<MsgboxYesNo>();
+		Tap(bYes ? msg.m_BtnYes : msg.m_BtnNo);
+		RunUntil(() => box == null);
+		return msg.GetTextStr();
+	}
+
+	/// <summary>The component on the screen's object that the game instantiated from a prefab.</summary>
+	public static T Screen<T>(string prefab) where T : Component
+	{
+		GameObject go = null;
+		RunUntil(() => (go = GameObject.Find(prefab + "(Clone)")) != null);
+		return go.GetComponent<T>();
 	}
 
 	/// <summary>Runs frames until the condition holds; fails the test if it never does.</summary>

@@ -72,4 +72,19 @@ public class GameFlyTests
 		Assert.True(GameFly.m_PlayTime < GameFly.m_MissionTimeTarget + 0.1f);
 		Assert.Equal("32 / 32", MissionText());
 	}
+
+	[Fact]
+	public void EscapeDuringPlayPausesAndStopsTheRound()
+	{
+		GamePlay play = TestScene.StartLobby(GameBuild.GameBuildGlobal);
+		TestScene.StartStage(play, 0);
+
+		Input.PressKey(KeyCode.Escape);
+		EngineLoop.Frame(0.05f);
+		Assert.Equal(0.0f, Time.timeScale);
+		Assert.Equal("e17", TestScene.AnswerMsgBox(true));
+		Assert.Equal(1.0f, Time.timeScale);
+		Assert.True(GamePlay.m_bGameOver);
+		Assert.Equal(GameResult.Lose, GamePlay.m_GameResult);
+	}
 }

@@ -3,7 +3,8 @@ using UnityEngine;
 /// <summary>
 /// The plain objects that the game's screens look up: every prefab the code loads by name, registered
 /// with the stand-in's Resources, and the GamePlay scene's camera. No art: textures and sounds are left
-/// empty. Buttons get their own places on the screen, so a tap hits one button.
+/// empty. Buttons get their own places on the screen, so a tap hits one button. The scenes' root objects
+/// are the host example's.
 /// </summary>
 static class TestPrefabs
 {
@@ -57,16 +58,6 @@ static class TestPrefabs
 	static GameObject Button(GameObject parent, string name) { return MakeButton(Child(parent, name)); }
 	static GUITexture ButtonTex(GameObject parent, string name) { return Button(parent, name).GetComponent<GUITexture>(); }
 	static GUIText Text(GameObject parent, string name) { return Comp<GUIText>(parent, name); }
-
-	static string[] Messages(string lang)
-	{
-		string[] s = new string[200];
-		for (int i = 0; i < s.Length; i++)
-		{
-			s[i] = lang + i;
-		}
-		return s;
-	}
 
 	/// <summary>Registers every prefab the game loads.</summary>
 	public static void Register()
@@ -347,68 +338,5 @@ static class TestPrefabs
 		flare.m_Plane = Child(flare.m_ScaleGameObject, "Plane");
 		flare.m_Plane.AddComponent<Renderer>();
 		return flare.gameObject;
-	}
-
-	/// <summary>Builds the root objects of the scene that the game loads.</summary>
-	public static void LoadScene(string name)
-	{
-		if (name == "GameLogo")
-		{
-			GameLogoScene();
-		}
-		if (name == "GamePlay")
-		{
-			GamePlayScene();
-		}
-	}
-
-	/// <summary>The GameLogo scene: GameLogo with the login group, the Kakao and Guest buttons and the message text.</summary>
-	public static GameLogo GameLogoScene()
-	{
-		GameObject go = new GameObject("GameLogo");
-		go.SetActive(false);
-		GameLogo logo = go.AddComponent<GameLogo>();
-		logo.m_KakaoLoginGroup = Child(go, "KakaoLoginGroup");
-		logo.m_ButtonLoginKakao = Button(logo.m_KakaoLoginGroup, "ButtonLoginKakao");
-		logo.m_ButtonLoginGuest = Button(logo.m_KakaoLoginGroup, "ButtonLoginGuest");
-		// No GamePlay plays sounds in this scene, so its buttons are silent.
-		logo.m_ButtonLoginKakao.GetComponent<MyExButton>().m_SoundN = -1;
-		logo.m_ButtonLoginGuest.GetComponent<MyExButton>().m_SoundN = -1;
-		logo.m_TextKakaoMsg = Text(go, "TextKakaoMsg");
-		go.SetActive(true);
-		return logo;
-	}
-
-	/// <summary>The GamePlay scene: the main camera, two parents deep, with GamePlay and its inspector data.</summary>
-	public static GamePlay GamePlayScene()
-	{
-		GameObject group = new GameObject("CameraGroup");
-		GameObject sub = new GameObject("CameraGroupSub");
-		sub.transform.parent = group.transform;
-		new GameObject("MyMsgTipBar").AddComponent<MyMsgTipBar>();
-		Camera ui = new GameObject("UICamera").AddComponent<Camera>();
-		GameObject wav1 = new GameObject("WavTemp1");
-		wav1.AddComponent<AudioSource>();
-		GameObject wavHigh = new GameObject("WavTempHigh");
-		wavHigh.AddComponent<AudioSource>();
-
-		GameObject cam = new GameObject("Main Camera");
-		cam.SetActive(false);
-		cam.tag = "MainCamera";
-		cam.transform.parent = sub.transform;
-		cam.AddComponent<Camera>();
-		cam.AddComponent<AudioSource>();
-		GamePlay play = cam.AddComponent<GamePlay>();
-		play.m_UICamera = ui;
-		play.m_CameraGroup = group;
-		play.m_WavTemp1 = wav1;
-		play.m_WavTempHigh = wavHigh;
-		play.m_Wavs = new AudioClip[20];
-		play.m_ImgFly = new Texture2D[GameFly.m_MaxPlayerKind];
-		play.m_ImgValcan = new Texture2D[GameFly.m_MaxValcanKind];
-		play.m_StrMsgKor = Messages("k");
-		play.m_StrMsgEng = Messages("e");
-		cam.SetActive(true);
-		return play;
 	}
 }

@@ -51,12 +51,9 @@ static class TestScene
 		{
 			Server.Dispose();
 		}
-		Server = new GameServer(0);
-		WWW.hostMap.Clear();
-		WWW.hostMap["www.gameserver.example"] = "127.0.0.1:" + Server.Port;
-		WWW.hostMap["gameapi.kakao.com"] = "127.0.0.1:" + Server.Port;
+		Server = Host.StartServer();
 		TestPrefabs.Register();
-		EngineLoop.SceneLoader = TestPrefabs.LoadScene;
+		EngineLoop.SceneLoader = Host.LoadScene;
 	}
 
 	/// <summary>An object with one component whose inspector values are set before its Awake, as a scene's are.</summary>
@@ -77,28 +74,10 @@ static class TestScene
 		return c;
 	}
 
-	/// <summary>The first scene: IAPManager (with MyDBNet and MyTime beside it), KakaoAPI and GameMainLobby.</summary>
+	/// <summary>The first scene, run for one frame.</summary>
 	public static GameMainLobby StartGame(GameBuild build, bool freeLicense = true)
 	{
-		IAPManager iap = Add<IAPManager>("IAPManager", m =>
-		{
-			m.m_GameBuild = build;
-			m.m_bFreeLicense = freeLicense;
-			m.m_PayMarket = PayMarket.Google;
-			m.m_StoreId_Name = new[] { "ruby_10", "ruby_30", "ruby_50", "ruby_100", "ruby_300" };
-			m.m_TStore_StoreId_Name = new[] { "t_ruby_10", "t_ruby_30", "t_ruby_50", "t_ruby_100", "t_ruby_300" };
-			m.m_Item_Kor_Price = new[] { "1,100", "3,300", "5,500", "11,000", "33,000" };
-			m.m_Item_Eng_Price = new[] { "$0.99", "$2.99", "$4.99", "$9.99", "$29.99" };
-			m.m_Item_Count = new[] { 10, 30, 50, 100, 300 };
-		});
-		iap.gameObject.AddComponent<MyDBNet>();
-		iap.gameObject.AddComponent<MyTime>();
-		KakaoAPI kakao = Add<KakaoAPI>("KakaoAPI");
-		GameMainLobby lobby = Add<GameMainLobby>("GameMainLobby", m =>
-		{
-			m.m_IAPManagerTemp = iap.gameObject;
-			m.m_KakaoAPITemp = kakao.gameObject;
-		});
+		GameMainLobby lobby = Host.FirstScene(build, freeLicense);
 		EngineLoop.Frame(0.02f);
 		return lobby;
 	}
@@ -129,9 +108,7 @@ static class TestScene
 	/// <summary>Plays a stage from the closing door until the round is over, touching every enemy on the screen.</summary>
 	public static void PlayStage(GamePlay play, int stage, bool bShoot = true)
 	{
-		GameFly.m_Stage = stage;
-		play.UIDoorClose(UIStep.Play);
-		RunUntil(() => GamePlay.m_bRoundStart);
+		StartStage(play, stage);
 		for (int frame = 0; frame < 4000 && !GamePlay.m_bGameOver; frame++)
 		{
 			if (bShoot)
@@ -148,6 +125,14 @@ static class TestScene
 			EngineLoop.Frame(0.05f);
 		}
 		Assert.True(GamePlay.m_bGameOver, "the round did not end");
+	}
+
+	/// <summary>Closes the door on the lobby to play a stage, and waits until its round starts.</summary>
+	public static void StartStage(GamePlay play, int stage)
+	{
+		GameFly.m_Stage = stage;
+		play.UIDoorClose(UIStep.Play);
+		RunUntil(() => GamePlay.m_bRoundStart);
 	}
 
 	/// <summary>Touches a button where it lies on the screen: down in one frame, up in the next.</summary>

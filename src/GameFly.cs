@@ -588,6 +588,23 @@ public class GameFly : MonoBehaviour
 		}
 	}
 
+	//적의 보스 에너지 바와 회피 표시는 가상 화면 크기로 그린다
+	void OnGUI()
+	{
+		if (!IsPlayable())
+		{
+			return;
+		}
+		Vector3 scale = new Vector3(Screen.width / GamePlay.m_MyGUIScaleXL, Screen.height / GamePlay.m_MyGUIScaleYL, 1.0f);
+		Matrix4x4 matrix = GUI.matrix;
+		GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, scale);
+		for (int i = 0; i < m_EnemyGameObjectList.Count; i++)
+		{
+			m_EnemyGameObjectList[i].SendMessage("DrawMyGUI");
+		}
+		GUI.matrix = matrix;
+	}
+
 	//이기면 다음 스테이지를 열고, 얻은 골드와 함께 저장한 뒤 점수창을 띄운다
 	void GameOver(GameResult result)
 	{

@@ -22,6 +22,16 @@ namespace UnityEngine
 		readonly Dictionary<string, Color> m_Colors = new Dictionary<string, Color>();
 		readonly Dictionary<string, Vector2> m_Offsets = new Dictionary<string, Vector2>();
 
+		// The material in the field, made when there is none yet, as a renderer's own material is.
+		internal static Material Instance(ref Material field)
+		{
+			if (field == null)
+			{
+				field = new Material();
+			}
+			return field;
+		}
+
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 		public Texture mainTexture;
 
@@ -57,18 +67,7 @@ namespace UnityEngine
 	{
 		Material m_Material;
 		public bool enabled = true;
-		public Material material
-		{
-			get
-			{
-				if (m_Material == null)
-				{
-					m_Material = new Material();
-				}
-				return m_Material;
-			}
-			set { m_Material = value; }
-		}
+		public Material material { get { return Material.Instance(ref m_Material); } set { m_Material = value; } }
 	}
 
 	public class LineRenderer : Renderer
@@ -206,17 +205,6 @@ namespace UnityEngine
 		Material m_Material;
 		public string text = string.Empty;
 		public Color color = Color.white;
-		public Material material
-		{
-			get
-			{
-				if (m_Material == null)
-				{
-					m_Material = new Material();
-				}
-				return m_Material;
-			}
-			set { m_Material = value; }
-		}
+		public Material material { get { return Material.Instance(ref m_Material); } set { m_Material = value; } }
 	}
 }

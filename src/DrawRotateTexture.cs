@@ -40,7 +40,6 @@ public class DrawRotateTexture : MonoBehaviour {
         Matrix4x4 		matrix = GUI.matrix;
 		float	x = m_TextureImage.width;
 		float	y = m_TextureImage.height;
-		m_RotateAngle += 5;
         GUIUtility.ScaleAroundPivot (m_ImageScale, m_Pos);
         GUIUtility.RotateAroundPivot(m_RotateAngle, m_Pos);
         GUI.DrawTexture(new Rect(m_Pos.x - x*0.5f, m_Pos.y - y*0.5f, x, y), m_TextureImage);

@@ -453,7 +453,7 @@ public class Enemy : MonoBehaviour {
 					ra = 0;
 				}
 				m_TargetPos.Set(GameFly.m_CenterLeftPos.x, GameFly.m_CenterLeftPos.y, GameFly.m_CenterLeftPos.z);
-				if (!m_bAvoidLeft || ra == 2) {
+				if ((ra == 0 && !m_bAvoidLeft) || ra == 2) {
 					m_TargetPos.Set(GameFly.m_CenterRightPos.x, GameFly.m_CenterRightPos.y, GameFly.m_CenterRightPos.z);
 				}
 			}

@@ -1008,12 +1008,11 @@ public class GamePlay : MonoBehaviour
 
     private static void SetFirstGameValue()
     {
-        m_RubyCount = 99998888;
+        m_RubyCount = 0;
 
-        //for test
         int valcanN = 1;
         valcanN--;
-        m_BuyValcanCount[valcanN] = 500;
+        m_BuyValcanCount[valcanN] = 0;
     }
 
     public static void LoadGameInfo()

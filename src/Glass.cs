@@ -49,7 +49,10 @@ public class Glass : MonoBehaviour {
 	{
 		m_Color.a = v*0.5f;
 		
-		m_TexGlass.color = m_Color;
+		if( m_TexGlass != null )
+		{
+			m_TexGlass.color = m_Color;
+		}
 		m_TexRedScr.color = m_Color;
 		
 		v = 1f-v;

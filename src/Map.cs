@@ -99,9 +99,8 @@ public class Map : MonoBehaviour
 	{
 		if ( v >= m_MapLen )
 		{
-			// Meant to cut large steps below one map length, but floating-point division times
-			// m_MapLen gives back about v, so v ends near 0.
-			float l = v / m_MapLen;
+			// Cuts large steps below one map length, keeping the remainder.
+			float l = (int)(v / m_MapLen);
 			l *= m_MapLen;
 			v -= l;
 		}

@@ -88,7 +88,7 @@ public class MyDebug : MonoBehaviour
         {
             GUI.skin.font = m_Font;
         }
-		GUI.Label(new Rect(100, 100, Screen.width - 200, Screen.height - 200
+		GUI.Label(new Rect(100, 100, w - 200, h - 200
 		                                   ), m_MyDebug);
         // Restores shared GUI skin state so other OnGUI drawers are not affected.
         GUI.matrix = originalMatrix;

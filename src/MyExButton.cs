@@ -445,7 +445,8 @@ public class MyExButton : MonoBehaviour
         m_TexButton.texture = m_NormalImg;
         if (m_TexButtonUpper != null && tex2DUpper != null)
         {
-            m_TexButtonUpper.texture = tex2DUpper;
+            m_NormalImgUpper = tex2DUpper;
+            m_TexButtonUpper.texture = m_NormalImgUpper;
         }
     }
 

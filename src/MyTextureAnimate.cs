@@ -45,8 +45,8 @@ public class MyTextureAnimate : MonoBehaviour
 		{
 			if(m_FrameLength > 0)
 			{
-				// Only picks within the first m_FrameLength frames, ignoring m_StartFrame.
-				SetFrame(Random.Range(0, m_FrameLength));
+				// Picks within m_StartFrame .. m_StartFrame+m_FrameLength-1.
+				SetFrame(m_StartFrame + Random.Range(0, m_FrameLength));
 			}
 		}	
 		else

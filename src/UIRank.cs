@@ -749,7 +749,7 @@ public class UIRank : MonoBehaviour
 						m_ImgRankNo3);
 					}
 				}
-				else if(r < m_RankableMaxCount)
+				else if(r <= m_RankableMaxCount)
 				{
 					GUI.skin.font = m_FontBig;
 

@@ -36,8 +36,12 @@ public class GameFlyTests
 	{
 		GamePlay play = TestScene.StartLobby(GameBuild.GameBuildGlobal);
 		((GameObject)Resources.Load("test/Player0", typeof(GameObject))).GetComponent<Player>().m_Energy = 0.1f;
+		// The damage screen without its glass texture still fades its red screen.
+		((GameObject)Resources.Load("Glass0", typeof(GameObject))).GetComponent<Glass>().m_TexGlass = null;
 
 		TestScene.PlayStage(play, 0, false);
+		EngineLoop.Frame(0.05f);
+		Assert.Empty(EngineLoop.Exceptions);
 
 		Assert.True(GameFly.m_Player.GetComponent<Player>().IsDie());
 		Assert.Equal(GameResult.Lose, GamePlay.m_GameResult);

@@ -9,6 +9,12 @@ public class SaveGameTests
 		TestScene.Reset();
 		TestScene.StartGame(GameBuild.GameBuildGlobal);
 
+		// A first install starts with nothing, and saves that.
+		GamePlay.CheckFirstInstalled();
+		GamePlay.LoadGameInfo();
+		Assert.Equal(0, GamePlay.m_RubyCount);
+		Assert.Equal(0, GamePlay.m_BuyValcanCount[0]);
+
 		GamePlay.m_GoldCount = 12345;
 		GamePlay.m_RubyCount = 77;
 		GamePlay.m_StarCount = 4;

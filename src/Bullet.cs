@@ -23,11 +23,11 @@ public class Bullet : MonoBehaviour {
 	void ResizeLineLength(GameObject enemy){
 		// Beam length is 60 without a target, otherwise the distance to it; only the z of point 1
 		// changes.
-		float lenght = 60f;
+		float length = 60f;
 		if (enemy != null) {
-			lenght = Vector3.Distance(this.transform.position,enemy.transform.position);
+			length = Vector3.Distance(this.transform.position,enemy.transform.position);
 		}
-		this.gameObject.GetComponent<LineRenderer>().SetPosition (1, new Vector3(0, 0, lenght));
+		this.gameObject.GetComponent<LineRenderer>().SetPosition (1, new Vector3(0, 0, length));
 	}
 
 	public void SetBullet(bool bLeft,Vector3 targetPos,bool bOn,RaycastHit hit,int bc, bool bValcan){

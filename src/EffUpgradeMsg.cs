@@ -17,7 +17,7 @@ public class EffUpgradeMsg : MonoBehaviour {
 			"easetype",iTween.EaseType.linear));
 	}
 
-	public void SetUpradeTextMsg(string str){
+	public void SetUpgradeTextMsg(string str){
 		m_Text1.text = str;
 	}
 }

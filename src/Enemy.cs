@@ -50,11 +50,11 @@ public class Enemy : MonoBehaviour {
 	public float GetEnergyValue() {
 		// Floor of 0.1 keeps the division finite when max energy is zero; the ratio is not
 		// clamped.
-		float megy = m_EnergyMax;
-		if (megy < 0.1f) {
-			megy = 0.1f;
+		float max = m_EnergyMax;
+		if (max < 0.1f) {
+			max = 0.1f;
 		}
-		float v = m_Energy / megy;
+		float v = m_Energy / max;
 		return v;
 	}
 

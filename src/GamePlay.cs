@@ -308,7 +308,7 @@ public class GamePlay : MonoBehaviour
             return;
         }
 
-        GameObject obj = m_UITitleInfo.GetComponent<UITitleInfo>().GetPlayerInfoWIndow();
+        GameObject obj = m_UITitleInfo.GetComponent<UITitleInfo>().GetPlayerInfoWindow();
         if (obj == null)
         {
             return;

@@ -140,7 +140,7 @@ public class HideShowSlideFunc : MonoBehaviour {
 					"x", m_HidedPos.x, "y", m_HidedPos.y, "z", m_HidedPos.z, 	// x, y, z 최종 좌표
 					"time", actionTime,											// 사라지는 에니메이션 시간
 					"delay", delayTime, 										// 에니메이션 부르기전 딜레이 시간
-					"easetype", GetEasyType()));	// 움직이는 종류
+					"easetype", GetEaseType()));	// 움직이는 종류
 				
 			} else {
 				iTween.MoveTo(transform.gameObject,		// 사라지는 움직임
@@ -152,7 +152,7 @@ public class HideShowSlideFunc : MonoBehaviour {
 					"x", m_HidedPos.x, "y", m_HidedPos.y, "z", m_HidedPos.z, 	// x, y, z 최종 좌표
 					"time", actionTime,											// 사라지는 에니메이션 시간
 					"delay", delayTime, 										// 에니메이션 부르기전 딜레이 시간
-					"easetype", GetEasyType()));	// 움직이는 종류
+					"easetype", GetEaseType()));	// 움직이는 종류
 			}
 		}
 	}
@@ -188,7 +188,7 @@ public class HideShowSlideFunc : MonoBehaviour {
 					"x", m_OriPos.x, "y", m_OriPos.y, "z", m_OriPos.z, 			// x, y, z 최종 좌표
 					"time", actionTime,											// 나타나는 에니메이션 시간
 					"delay", delayTime, 										// 에니메이션 부르기전 딜레이 시간
-					"easetype", GetEasyType()));	// 움직이는 종류
+					"easetype", GetEaseType()));	// 움직이는 종류
 				
 			} else {
 				iTween.MoveTo(transform.gameObject,		// 나타나는 움직임
@@ -200,7 +200,7 @@ public class HideShowSlideFunc : MonoBehaviour {
 					"x", m_OriPos.x, "y", m_OriPos.y, "z", m_OriPos.z, 			// x, y, z 최종 좌표
 					"time", actionTime,											// 나타나는 에니메이션 시간
 					"delay", delayTime, 										// 에니메이션 부르기전 딜레이 시간
-					"easetype", GetEasyType()));	// 움직이는 종류
+					"easetype", GetEaseType()));	// 움직이는 종류
 			}
 		}
 	}
@@ -214,7 +214,7 @@ public class HideShowSlideFunc : MonoBehaviour {
 	}
 	
 	// 애니메이션 종류
-	iTween.EaseType GetEasyType() {
+	iTween.EaseType GetEaseType() {
 		// Reverse uses ease-in curves, otherwise ease-out is used. When both flags are set, bounce
 		// wins over elastic, and a reverse bounce uses easeInOutBounce.
 		iTween.EaseType easetype = iTween.EaseType.easeOutExpo;

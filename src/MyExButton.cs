@@ -479,10 +479,10 @@ public class MyExButton : MonoBehaviour
 
 
             // Darkens the tint to 70%; a grey of 0.8 becomes 0.56, alpha unchanged.
-            float foactor = 0.7f;
-            m_DownColor.r = m_TexButton.color.r * foactor;
-            m_DownColor.g = m_TexButton.color.g * foactor;
-            m_DownColor.b = m_TexButton.color.b * foactor;
+            float factor = 0.7f;
+            m_DownColor.r = m_TexButton.color.r * factor;
+            m_DownColor.g = m_TexButton.color.g * factor;
+            m_DownColor.b = m_TexButton.color.b * factor;
             m_DownColor.a = m_TexButton.color.a;
             // Re-reads the rest position in case the button was moved since Awake.
             RecordPosition();

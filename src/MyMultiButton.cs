@@ -200,10 +200,10 @@ public class MyMultiButton : MonoBehaviour
                 m_OriColor.a = guiTexture.color.a;
 
                 // Darkens the tint to 70% of its current value when there is no pressed texture.
-                float foactor = 0.7f;
-                m_DownColor.r = guiTexture.color.r * foactor;
-                m_DownColor.g = guiTexture.color.g * foactor;
-                m_DownColor.b = guiTexture.color.b * foactor;
+                float factor = 0.7f;
+                m_DownColor.r = guiTexture.color.r * factor;
+                m_DownColor.g = guiTexture.color.g * factor;
+                m_DownColor.b = guiTexture.color.b * factor;
                 m_DownColor.a = guiTexture.color.a;
                 RecordPosition();
 

@@ -47,16 +47,16 @@ public class TipMsg : MonoBehaviour
 		wid = r.width;
 		hei = r.height;
 		
-		float ofsMargineX = 10.0f;
-		float ofsMargineY = 10.0f;
+		float ofsMarginX = 10.0f;
+		float ofsMarginY = 10.0f;
 		//centered:
 		posOfsX=(-wid)*0.5f;
 		posOfsY=(-hei)*0.5f;
 		
-		posOfsX -= ofsMargineX;
-		posOfsY -= ofsMargineY;
-		wid += ofsMargineX * 2;
-		hei += ofsMargineY * 2;
+		posOfsX -= ofsMarginX;
+		posOfsY -= ofsMarginY;
+		wid += ofsMarginX * 2;
+		hei += ofsMarginY * 2;
 		
 		m_GuiBar.pixelInset = new Rect(posOfsX,posOfsY,wid,hei);
 	}

@@ -46,7 +46,7 @@ public class UIShop : MonoBehaviour
     List<GameObject> m_ButtonTabList = new List<GameObject>();
     List<GameObject> m_ButtonList = new List<GameObject>();
 
-    bool m_bShopCahnged = false;
+    bool m_bShopChanged = false;
 
 
     // Use this for initialization
@@ -98,7 +98,7 @@ public class UIShop : MonoBehaviour
     /// </summary>
     void OnDestroy()
     {
-        if (m_bShopCahnged == true)
+        if (m_bShopChanged == true)
         {
             GamePlay.SaveGameInfo();
         }
@@ -106,7 +106,7 @@ public class UIShop : MonoBehaviour
 
     public void ShopChanged()
     {
-        m_bShopCahnged = true;
+        m_bShopChanged = true;
     }
 
     void ChangeUsImage()

@@ -81,7 +81,7 @@ public class UITitleInfo : MonoBehaviour
     {
     }
 
-    public GameObject GetPlayerInfoWIndow()
+    public GameObject GetPlayerInfoWindow()
     {
         return m_PlayerInfoWindow;
     }

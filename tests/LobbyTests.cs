@@ -10,7 +10,7 @@ public class LobbyTests
 
 	static PlayerInfoWindow InfoWindow(GamePlay play)
 	{
-		return Title(play).GetPlayerInfoWIndow().GetComponent<PlayerInfoWindow>();
+		return Title(play).GetPlayerInfoWindow().GetComponent<PlayerInfoWindow>();
 	}
 
 	[Fact]

@@ -69,18 +69,18 @@ public class GameScore : MonoBehaviour
 		
 		int nVal = (int)val;
 		
-		int filterMinute = nVal / 60;
-		int filterSecond = nVal % 60;
+		int minute = nVal / 60;
+		int second = nVal % 60;
 
-		if( filterMinute > 0 )
+		if( minute > 0 )
 		{
-			m_PlayTime = filterMinute.ToString();
+			m_PlayTime = minute.ToString();
 			m_PlayTime += " : ";
-			m_PlayTime += filterSecond.ToString();
+			m_PlayTime += second.ToString();
 		}
 		else
 		{
-			m_PlayTime = filterSecond.ToString();
+			m_PlayTime = second.ToString();
 			m_PlayTime += "  Sec";
 		}
 	}

@@ -37,12 +37,12 @@ public class UIMainWeapon : MonoBehaviour
 	public void SetCameraTargetPosition(GameObject target)
 	{
 		Vector3 v = new Vector3(0,-7,0);
-		float vvv = Random.Range(90,95);
-		float hv = Random.Range(-20,20);
+		float angleX = Random.Range(90,95);
+		float angleZ = Random.Range(-20,20);
 		
-		Quaternion p = Quaternion.Euler(new Vector3(vvv,0,hv));
+		Quaternion qt = Quaternion.Euler(new Vector3(angleX,0,angleZ));
 		
-		m_Pos = p * v ;
+		m_Pos = qt * v ;
 		
 		v = -m_Pos;
 		v.Normalize();
@@ -56,9 +56,9 @@ public class UIMainWeapon : MonoBehaviour
 		v = m_Qt * v;
 		target.transform.localPosition = v;
 		
-		vvv = Random.Range(0,-10);
+		angleZ = Random.Range(0,-10);
 		
-		target.transform.localRotation = Quaternion.Euler(new Vector3(0,0,vvv));
+		target.transform.localRotation = Quaternion.Euler(new Vector3(0,0,angleZ));
 	}
 	
 	

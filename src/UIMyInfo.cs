@@ -19,7 +19,7 @@ public class UIMyInfo : MonoBehaviour
 	/// </summary>
 	void Start ()
 	{
-		bool isIosPaid = false;
+		bool bShowRepair = false;
 		if ( GameMainLobby.m_IAPManager.GetComponent<IAPManager>().m_GameBuild
 			 == GameBuild.GameBuildKakao )
 		{
@@ -37,14 +37,14 @@ public class UIMyInfo : MonoBehaviour
 			
 			if ( ! GamePlay.IsGuest() )
 			{
-				isIosPaid = true;
+				bShowRepair = true;
 			}
-			// This assignment runs after the guest check, so outside Kakao isIosPaid is false and
+			// This assignment runs after the guest check, so outside Kakao bShowRepair is false and
 			// the repair button stays hidden.
-			isIosPaid = false;
+			bShowRepair = false;
 		}
 		
-		m_BtnServerDataRepair.SetActive(isIosPaid);
+		m_BtnServerDataRepair.SetActive(bShowRepair);
 		
 		ShowWindowProc();
 	}

@@ -21,22 +21,22 @@ public class EffCoin : MonoBehaviour {
 		// Each axis uses the max unless max is above min, so a reversed range also yields the max.
 		float sa = (m_VelMax.x - m_VelMin.x);
 		if (sa > 0){
-			m_Vel.x = UnityEngine.Random.Range(m_VelMin.x, m_VelMax.x);
+			m_Vel.x = Random.Range(m_VelMin.x, m_VelMax.x);
 		}
 		m_Vel.y = m_VelMax.y;
 		sa = (m_VelMax.y - m_VelMin.y);
 		if (sa > 0){
-			m_Vel.y = UnityEngine.Random.Range(m_VelMin.y, m_VelMax.y);
+			m_Vel.y = Random.Range(m_VelMin.y, m_VelMax.y);
 		}
 		m_Vel.z = m_VelMax.z;
 		sa = (m_VelMax.z - m_VelMin.z);
 		if (sa > 0){
-			m_Vel.z = UnityEngine.Random.Range(m_VelMin.z, m_VelMax.z);
+			m_Vel.z = Random.Range(m_VelMin.z, m_VelMax.z);
 		}
 
 		float dt = m_DestoryTimeMax;
 		if (m_DestoryTimeMax > m_DestoryTimeMin){
-			dt = UnityEngine.Random.Range(m_DestoryTimeMin, m_DestoryTimeMax);
+			dt = Random.Range(m_DestoryTimeMin, m_DestoryTimeMax);
 		}
 		// Lifetime is clamped to 0.5 to 3 seconds; for example, a range of 0.2 to 0.3 still lives
 		// 0.5 seconds.

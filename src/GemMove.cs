@@ -38,7 +38,7 @@ public class GemMove : MonoBehaviour
 	
 	public void MoveStart(float x, float y, Vector3 endPos, float delayTime=0, float moveTime = 0.6f)
 	{
-		Vector3 pos = new Vector3((float)(x*Screen.width), (float)(y*Screen.height), 20);
+		Vector3 pos = new Vector3(x*Screen.width, y*Screen.height, 20);
 		
 		m_StartPos = Camera.main.GetComponent<GamePlay>().m_UICamera.ScreenToWorldPoint(pos);
 		

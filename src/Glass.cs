@@ -31,8 +31,8 @@ public class Glass : MonoBehaviour {
 				m_TexGlass.texture = m_GlassImages[rnd];
 			}
 			
-			float vX = (float)(Random.Range(0.3f, 0.7f));
-			float vY = (float)(Random.Range(0.3f, 0.7f));
+			float vX = Random.Range(0.3f, 0.7f);
+			float vY = Random.Range(0.3f, 0.7f);
 			
 			m_TexGlass.transform.position = new Vector3(vX, vY, transform.position.z);
 			

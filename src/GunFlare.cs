@@ -40,13 +40,13 @@ public class GunFlare : MonoBehaviour
 		float vMin = m_VMin;
 		if( m_VMinVari > 0 )
 		{
-			vMin += (float)Random.Range(0f, m_VMinVari);
+			vMin += Random.Range(0f, m_VMinVari);
 		}
 		
 		float vMax = m_VMax;
 		if( m_VMaxVari > 0 )
 		{
-			vMax += (float)Random.Range(0f, m_VMaxVari);
+			vMax += Random.Range(0f, m_VMaxVari);
 		}
 		
 		m_VL = 0.01f;
@@ -64,7 +64,7 @@ public class GunFlare : MonoBehaviour
 		float alpha = m_ColorAlpha;
 		if( m_ColorAlphaVari > 0 )
 		{
-			alpha += (float)Random.Range(0f, m_ColorAlphaVari);
+			alpha += Random.Range(0f, m_ColorAlphaVari);
 		}
 		m_AL = alpha;
 		

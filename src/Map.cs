@@ -60,10 +60,10 @@ public class Map : MonoBehaviour
     {
         float uvFadeTime = 3.0f;
         // Scales the UV animation from 0 to 1 over 3 seconds.
-        iTween.ValueTo(base.gameObject, iTween.Hash(
+        iTween.ValueTo(gameObject, iTween.Hash(
             "from", 0,
             "to", 1,
-            "onCompletetarget", base.gameObject,
+            "onCompletetarget", gameObject,
             "onUpdate", "onUpdateUVAni",
             "onComplete", "onCompleteUVAni",
             "time", uvFadeTime,
@@ -85,10 +85,10 @@ public class Map : MonoBehaviour
     {
         float uvFadeTime = 2.0f;
         // Scales it back from 1 to 0 over 2 seconds.
-        iTween.ValueTo(base.gameObject, iTween.Hash(
+        iTween.ValueTo(gameObject, iTween.Hash(
             "from", 1,
             "to", 0,
-            "onCompletetarget", base.gameObject,
+            "onCompletetarget", gameObject,
             "onUpdate", "onUpdateUVAni",
             "onComplete", "onCompleteUVAni",
             "time", uvFadeTime,

@@ -28,7 +28,7 @@ public class MyInput : MonoBehaviour
 			{
 				float x = Input.GetTouch(c).position.x;
 				float y = Input.GetTouch(c).position.y;
-				Vector3 pos = new Vector3((float)x, (float)y, 0);
+				Vector3 pos = new Vector3(x, y, 0);
 				if (tex.HitTest(pos, m_CameraSt))
 				{
 					result = MyHitTest.Move;
@@ -60,8 +60,8 @@ public class MyInput : MonoBehaviour
         int result = 0;
         for (int c = 0; c < Input.touchCount; c++)
         {
-            float x = (float)Input.GetTouch(c).position.x / Screen.width;
-            float y = (float)Input.GetTouch(c).position.y / Screen.height;
+            float x = Input.GetTouch(c).position.x / Screen.width;
+            float y = Input.GetTouch(c).position.y / Screen.height;
 
             if (x >= cx - hx && x <= cx + hx && y >= cy - hy && y <= cy + hy)
             {

@@ -118,7 +118,7 @@ public class MyTime : MonoBehaviour {
 				GamePlay.m_StarCount += t;
 				if(GamePlay.m_StarCount > maxfreeheart) GamePlay.m_StarCount = maxfreeheart;
 			}
-			ResetHeartFreeChargeTime((float)t*m_HeartFreeChargeInterval);
+			ResetHeartFreeChargeTime(t*m_HeartFreeChargeInterval);
 			Camera.main.GetComponent<GamePlay>().ResetTitleInfoUI();
 		}
 	}

@@ -29,7 +29,7 @@ public class UITitleInfo : MonoBehaviour
     {
         // Created in Awake so the window exists before any Start method can call
         // ShowPlayerInfoWindow or ShowItemsOnShop.
-        m_PlayerInfoWindow = (GameObject)Instantiate((GameObject)Resources.Load("PlayerInfoWindow", typeof(GameObject)));
+        m_PlayerInfoWindow = (GameObject)Instantiate(Resources.Load("PlayerInfoWindow", typeof(GameObject)));
         m_PlayerInfoWindow.transform.parent = transform;
         m_PlayerInfoWindow.transform.localPosition = Vector3.zero;
     }

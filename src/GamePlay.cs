@@ -1010,9 +1010,7 @@ public class GamePlay : MonoBehaviour
     {
         m_RubyCount = 0;
 
-        int valcanN = 1;
-        valcanN--;
-        m_BuyValcanCount[valcanN] = 0;
+        m_BuyValcanCount[0] = 0;
     }
 
     public static void LoadGameInfo()

@@ -382,13 +382,10 @@ public class GameScore : MonoBehaviour
 		TextAnchor alignBak = GUI.skin.label.alignment;
 		GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, computeRes);
 
-		float gui_width2 = GamePlay.m_MyGUIScaleXL;
-		float gui_height2 = GamePlay.m_MyGUIScaleYL;
-
 		float posVal_x = transform.position.x;
 		float posVal_y = transform.position.y;
-		float offsetX = posVal_x * gui_width2 ;
-		float offsetY = posVal_y * gui_height2;
+		float offsetX = posVal_x * gui_width ;
+		float offsetY = posVal_y * gui_height;
 		
 		GUI.skin.label.alignment = TextAnchor.MiddleRight;
         GUI.skin.font = m_FontText1;

@@ -120,9 +120,6 @@ public class Player : MonoBehaviour
 		{
 			gameObject.audio.clip = m_WavGun[n];
 		}
-		
-		
-		return;
 	}
 	
 	
@@ -316,7 +313,7 @@ public class Player : MonoBehaviour
 			"onUpdateTarget",gameObject,
 			"onUpdate","onUpdateDamageEff",
 			"from",_value,
-			"to",(int)0,
+			"to",0,
 			"time",_time,
 			"easetype",iTween.EaseType.easeOutElastic));
 		

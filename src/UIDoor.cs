@@ -28,7 +28,6 @@ public class UIDoor : MonoBehaviour
 	void onUpdateFadeValue(float v)
 	{
 		m_AlphaV = v;
-		return;
 	}
 	
 	void onCompleteFadeOpen()

@@ -98,9 +98,6 @@ public class UIMyInfo : MonoBehaviour
 	
 	void DrawMyGUI()
 	{
-		float __ScreenWidth = GamePlay.m_MyGUIScaleXL;
-		float __ScreenHeight = GamePlay.m_MyGUIScaleYL;
-		
 		GUI.skin.label.alignment = TextAnchor.MiddleRight;
 		GUI.skin.font = m_FontName;
 		GUI.skin.label.normal.textColor = Color.white;
@@ -110,18 +107,6 @@ public class UIMyInfo : MonoBehaviour
 		float myInfoWidth = 180;
 		float myInfoHeight = 40;
 		float line = 60;
-		
-		GUI.skin.font = m_FontName2;
-		
-		// noticeMsgId is set but is not read later in this method.
-		int noticeMsgId = 77;
-		
-		if ( GameMainLobby.m_IAPManager.GetComponent<IAPManager>().m_GameBuild
-			== GameBuild.GameBuildKakao )
-		{
-			noticeMsgId = 109;
-		}
-		
 		
 		GUI.skin.font = m_FontName;
 		GUI.skin.label.alignment = TextAnchor.MiddleLeft;

@@ -79,7 +79,7 @@ public class UIRank : MonoBehaviour
 		{
 			for (int i = 0; i < 10; i++)
 			{
-				int sc = UnityEngine.Random.Range(100, 2000);
+				int sc = Random.Range(100, 2000);
 				AddUser("user" + i, "Player" + i, i + 1, sc, 0, 0);
 			}
 		}
@@ -201,7 +201,7 @@ public class UIRank : MonoBehaviour
 	float GetX()
 	{
 		float x = Input.mousePosition.x;
-		float screenxl = (float)Screen.width;
+		float screenxl = Screen.width;
 		if (screenxl < 1) screenxl = 1;
 
 		if (x < 0) x = 0;
@@ -214,7 +214,7 @@ public class UIRank : MonoBehaviour
 	float GetY()
 	{
 		float y = Input.mousePosition.y;
-		float screenyl = (float)Screen.height;
+		float screenyl = Screen.height;
 		if (screenyl < 1) screenyl = 1;
 
 		if (y < 0) y = 0;
@@ -631,13 +631,13 @@ public class UIRank : MonoBehaviour
 		Vector3 s;
 		s = Vector3.zero;
 
-		float OldScaleXL = GamePlay.m_MyGUIScaleXL;
-		float OldScaleYL = GamePlay.m_MyGUIScaleYL;
+		float MyGUIScaleXL = GamePlay.m_MyGUIScaleXL;
+		float MyGUIScaleYL = GamePlay.m_MyGUIScaleYL;
 
 		// The GUI matrix maps the fixed design size onto the real screen, so the rects below use
 		// design units.
-		s.x = Screen.width / OldScaleXL;
-		s.y = Screen.height / OldScaleYL;
+		s.x = Screen.width / MyGUIScaleXL;
+		s.y = Screen.height / MyGUIScaleYL;
 		s.z = 1;
 
 		Matrix4x4 SvMat = GUI.matrix;
@@ -646,9 +646,6 @@ public class UIRank : MonoBehaviour
 		TextAnchor SvAnc = GUI.skin.label.alignment;
 
 		GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, s);
-
-		float MyGUIScaleXL = GamePlay.m_MyGUIScaleXL;
-		float MyGUIScaleYL = GamePlay.m_MyGUIScaleYL;
 
 		// locate
 		GUI.skin.label.alignment = TextAnchor.MiddleLeft;

@@ -219,7 +219,7 @@ public class GamePlay : MonoBehaviour
 
     static void InitBulletInfo()
     {
-        m_PlayerCoolTime = new float[8];
+        m_PlayerCoolTime = new float[GameFly.m_MaxPlayerKind];
         m_PlayerCoolTime[0] = 0.04f;
         m_PlayerCoolTime[1] = 0.04f;
         m_PlayerCoolTime[2] = 0.04f;
@@ -229,7 +229,7 @@ public class GamePlay : MonoBehaviour
         m_PlayerCoolTime[6] = 0.04f;
         m_PlayerCoolTime[7] = 0.04f;
 
-        m_PlayerPower = new float[8];
+        m_PlayerPower = new float[GameFly.m_MaxPlayerKind];
         m_PlayerPower[0] = 100.0f;
         m_PlayerPower[1] = 120.0f;
         m_PlayerPower[2] = 200.0f;
@@ -239,7 +239,7 @@ public class GamePlay : MonoBehaviour
         m_PlayerPower[6] = 400.0f;
         m_PlayerPower[7] = 500.0f;
 
-        m_ValcanCoolTime = new float[10];
+        m_ValcanCoolTime = new float[GameFly.m_MaxValcanKind];
         m_ValcanCoolTime[0] = 0.05f;
         m_ValcanCoolTime[1] = 0.065f;
         m_ValcanCoolTime[2] = 0.08f;
@@ -252,7 +252,7 @@ public class GamePlay : MonoBehaviour
         m_ValcanCoolTime[8] = 0.05f;
         m_ValcanCoolTime[9] = 0.05f;
 
-        m_ValcanPower = new float[10];
+        m_ValcanPower = new float[GameFly.m_MaxValcanKind];
         m_ValcanPower[0] = 100.0f;
         m_ValcanPower[1] = 150.0f;
         m_ValcanPower[2] = 320.0f;
@@ -1202,7 +1202,7 @@ public class GamePlay : MonoBehaviour
             m_CameraGroup.transform.rotation = Quaternion.identity;
             Camera.main.transform.rotation = Quaternion.identity;
             m_UICamera.transform.position = Vector3.zero;
-            m_UICamera.transform.rotation = Quaternion.Euler(new Vector3(0.0f, 0.0f, 0.0f));
+            m_UICamera.transform.rotation = Quaternion.identity;
         }
     }
 
@@ -1619,8 +1619,8 @@ public class GamePlay : MonoBehaviour
 
         m_SelectedPlayerModel = (GameObject)Instantiate(Resources.Load("PlayerModel" + GameFly.m_SelectedPlayer, typeof(GameObject)));
         m_SelectedPlayerModel.transform.parent = m_UIMainWeapon.GetComponent<UIMainWeapon>().m_ModelGroupSub.transform;
-        m_SelectedPlayerModel.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
-        m_SelectedPlayerModel.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
+        m_SelectedPlayerModel.transform.localPosition = Vector3.zero;
+        m_SelectedPlayerModel.transform.localScale = Vector3.one;
         m_SelectedPlayerModel.transform.localRotation = Quaternion.identity;
         m_UIMainWeapon.GetComponent<UIMainWeapon>().SetCameraTargetPosition(m_SelectedPlayerModel);
 
@@ -1637,8 +1637,8 @@ public class GamePlay : MonoBehaviour
 
         m_SelectedValcanModel = (GameObject)Instantiate(Resources.Load("ValcanModel" + GameFly.m_SelectedValcan, typeof(GameObject)));
         m_SelectedValcanModel.transform.parent = m_UIValcanWeapon.GetComponent<UIValcanWeapon>().m_ModelGroupSub.transform;
-        m_SelectedValcanModel.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
-        m_SelectedValcanModel.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
+        m_SelectedValcanModel.transform.localPosition = Vector3.zero;
+        m_SelectedValcanModel.transform.localScale = Vector3.one;
         m_SelectedValcanModel.transform.localRotation = Quaternion.identity;
         m_UIValcanWeapon.GetComponent<UIValcanWeapon>().SetCameraTargetPosition(m_SelectedValcanModel);
 

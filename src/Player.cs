@@ -179,7 +179,7 @@ public class Player : MonoBehaviour
 			= GamePlay.m_PlayTemp.transform;
 		
 		m_RedGlassScr.transform.position 
-			= new Vector3(0,0,0);
+			= Vector3.zero;
 		
 		m_RedGlassScr.SetActive(false);
 	}

@@ -241,13 +241,17 @@ public class GameFly : MonoBehaviour
 			speed += m_FlySpeedBooster;
 		}
 		float v = m_FlySpeedVel * Time.deltaTime;
-		if (map.m_Speed < speed)
+		if (Mathf.Abs(speed - map.m_Speed) < v)
 		{
-			map.m_Speed = Mathf.Abs(speed - map.m_Speed) < v ? speed : map.m_Speed + v;
+			map.m_Speed = speed;
+		}
+		else if (map.m_Speed < speed)
+		{
+			map.m_Speed += v;
 		}
 		else
 		{
-			map.m_Speed = Mathf.Abs(speed - map.m_Speed) < v ? speed : map.m_Speed - v;
+			map.m_Speed -= v;
 		}
 	}
 
